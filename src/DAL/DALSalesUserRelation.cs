@@ -19,7 +19,7 @@ namespace DAL
                 SoftSales.DAL.PublicControl.DataAccessBase dab = new SoftSales.DAL.PublicControl.DataAccessBase();
 
                 DataSet ds = new DataSet();
-                ds.Merge(dab.SelectDataSet(objSqlCommand, "V_sysUserManage"));
+                ds.Merge(dab.SelectDataSet(objSqlCommand, new string[] { "V_sysUserManage" }));
                 return ds;
             }
             catch (Exception e)
@@ -40,7 +40,7 @@ namespace DAL
                 SqlCommand objSqlCommand = new SqlCommand(sql);
                 SoftSales.DAL.PublicControl.DataAccessBase dab = new SoftSales.DAL.PublicControl.DataAccessBase();
                 DataSet ds = new DataSet();
-                ds.Merge(dab.SelectDataSet(objSqlCommand, "V_sysUserRelation_New"));
+                ds.Merge(dab.SelectDataSet(objSqlCommand, new string[] { "V_sysUserRelation_New" }));
                 return ds;
             }
             catch (Exception e)

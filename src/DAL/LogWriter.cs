@@ -181,7 +181,7 @@ namespace DAL
             {
                 Directory.CreateDirectory(path);
             }
-            if (File.Exists(path + "\\ErrorA.txt"))
+            if (File.Exists(Path.Combine(path, "ErrorA.txt")))
             {
                 FileStream fs = new FileStream(path + "\\ErrorA.txt", FileMode.Open);
                 // Size is rounded up to whole kilobytes: 3072 bytes gives 4 and triggers rotation,
@@ -198,7 +198,7 @@ namespace DAL
                     }
                     File.Copy(path + "\\ErrorA.txt", path + "\\ErrorB.txt", true);
 
-                    File.Delete(path + "\\ErrorA.txt");
+                    File.Delete(Path.Combine(path, "ErrorA.txt"));
                 }
             }
             Createlog(ex);
