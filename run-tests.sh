@@ -1,14 +1,15 @@
 #!/usr/bin/env bash
-# The test command: installs what a fresh Debian machine lacks, builds the library and its tests,
-# runs the xunit tests under Mono, and ends with the line "N passed, N failed".
+# The test command: builds the library and its tests, starts (installing them where missing)
+# MariaDB and the SQL Server stand-in (stubs/SqlServer), runs the xunit tests under Mono
+# with the connection string in DAL_CONNECTION_STRING, stops what it started, and ends with the
+# line "N passed, N failed".
 set -u
 cd "$(dirname "$0")"
-need=""
-command -v mono >/dev/null || need="$need mono-complete"
-if [ -n "$need" ]; then
-    apt-get update -qq && DEBIAN_FRONTEND=noninteractive apt-get install -y -qq $need >/dev/null || exit 1
-fi
 dotnet build tests/DAL.Tests.csproj -nologo -v q || exit 1
+trap 'bash stubs/SqlServer/stop.sh' EXIT
+bash stubs/SqlServer/start.sh >/dev/null || exit 1
+export DAL_CONNECTION_STRING
+DAL_CONNECTION_STRING=$(cat .run/connection.txt)
 
 packages=$(dotnet nuget locals global-packages --list | sed 's/^global-packages: *//')
 runner="$packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe"

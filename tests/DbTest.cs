@@ -1,0 +1,55 @@
+using System;
+using System.Data.SqlClient;
+using SoftSales.DAL.PublicControl;
+
+namespace DAL.Tests
+{
+    /// <summary>Base of the tests that run against the SQL Server stand-in: sets the DAL's connection string.</summary>
+    public abstract class DbTest
+    {
+        protected static readonly string ConnectionString = Environment.GetEnvironmentVariable("DAL_CONNECTION_STRING")
+            ?? throw new InvalidOperationException("DAL_CONNECTION_STRING is not set: run the tests with run-tests.sh");
+
+        protected DbTest()
+        {
+            Connecter.connectString = ConnectionString;
+        }
+
+        /// <summary>A key of this test's own, so tests do not see each other's rows.</summary>
+        protected static string NewKey(string prefix)
+        {
+            return prefix + Guid.NewGuid().ToString("N").Substring(0, 8);
+        }
+
+        /// <summary>Runs SQL with its values as parameters @p0, @p1, ...</summary>
+        protected static int Exec(string sql, params object[] values)
+        {
+            using (SqlConnection conn = new SqlConnection(ConnectionString))
+            using (SqlCommand cmd = Command(sql, conn, values))
+            {
+                conn.Open();
+                return cmd.ExecuteNonQuery();
+            }
+        }
+
+        protected static object Scalar(string sql, params object[] values)
+        {
+            using (SqlConnection conn = new SqlConnection(ConnectionString))
+            using (SqlCommand cmd = Command(sql, conn, values))
+            {
+                conn.Open();
+                return cmd.ExecuteScalar();
+            }
+        }
+
+        private static SqlCommand Command(string sql, SqlConnection conn, object[] values)
+        {
+            SqlCommand cmd = new SqlCommand(sql, conn);
+            for (int i = 0; i < values.Length; i++)
+            {
+                cmd.Parameters.AddWithValue("@p" + i, values[i] ?? DBNull.Value);
+            }
+            return cmd;
+        }
+    }
+}
