@@ -174,7 +174,10 @@ namespace DAL
             comm.Parameters.AddWithValue("@TableName", pageclass.TableName);
             comm.Parameters.AddWithValue("@sqlwhere", pageclass.sqlwhere);
             comm.Parameters.AddWithValue("@OrderColumns", pageclass.OrderColumns);
-            return DBOperation.ConvertToDS(comm);
+            System.Data.DataSet ds = DBOperation.ConvertToDS(comm);
+            pageclass.pagenum = System.Convert.ToInt32(comm.Parameters["@pagenum"].Value);
+            pageclass.totalnum = System.Convert.ToInt32(comm.Parameters["@totalnum"].Value);
+            return ds;
 
         }
 

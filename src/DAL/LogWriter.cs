@@ -39,9 +39,7 @@ namespace DAL
                 DbCommand command = mDatabase.GetStoredProcCommand(mWritePro);
                 mDatabase.AddInParameter(command, "@Log_Content", DbType.AnsiString, content);
                 mDatabase.AddInParameter(command, "@Operate_User", DbType.AnsiString, Header.UserName);
-                // The date goes as text in the server's current culture format, unlike
-                // BuildOprationLogCommand, which passes a DateTime value.
-                mDatabase.AddInParameter(command, "@Operate_Date", DbType.AnsiString, DateTime.Now.ToString());
+                mDatabase.AddInParameter(command, "@Operate_Date", DbType.DateTime, DateTime.Now);
                 mDatabase.AddInParameter(command, "@OperationCompanyCode", DbType.AnsiString, Header.OprationCompany);
                 mDatabase.AddInParameter(command, "@SysCompanyCode", DbType.AnsiString, Header.SysUseCompany);
                 int result = mDatabase.ExecuteNonQuery(command);
