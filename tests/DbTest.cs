@@ -1,5 +1,8 @@
 using System;
+using System.Data;
 using System.Data.SqlClient;
+using MODEL.PublicControl;
+using Services.DAL;
 using SoftSales.DAL.PublicControl;
 
 namespace DAL.Tests
@@ -19,6 +22,24 @@ namespace DAL.Tests
         protected static string NewKey(string prefix)
         {
             return prefix + Guid.NewGuid().ToString("N").Substring(0, 8);
+        }
+
+        /// <summary>Customers as a caller loads them: DALDecisionAccountsSum.SelectCustExistingInfo.</summary>
+        protected static DataSet Customers(string condition)
+        {
+            return new global::DAL.DALDecisionAccountsSum().SelectCustExistingInfo(new SelectPaginationParameter(true) { StrSqlSelectCondition = condition });
+        }
+
+        /// <summary>Saves a new customer through transT_custExisting and returns its generated code.</summary>
+        protected static string SaveCustomer(string name, string mainBusinessMan)
+        {
+            DataSet ds = Customers("AND 1=0");
+            DataRow row = ds.Tables["T_custExisting"].Rows.Add();
+            row["Cust_Name"] = name;
+            row["Main_Business_Man"] = mainBusinessMan;
+            row["RecordDate"] = DateTime.Today;
+            new transT_custExisting().transupdateT_custExisting(ds);
+            return (string)row["Cust_Code"];
         }
 
         /// <summary>Runs SQL with its values as parameters @p0, @p1, ...</summary>

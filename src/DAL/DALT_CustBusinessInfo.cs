@@ -101,7 +101,7 @@ namespace DAL
 
             //设置参数值
             sqlParameters1.Add(new System.Data.SqlClient.SqlParameter("@RowID", System.Data.DbType.Int32));
-            sqlParameters1["@RowID"].SourceColumn = "RowID ";
+            sqlParameters1["@RowID"].SourceColumn = "RowID";
 
             sqlParameters1.Add(new System.Data.SqlClient.SqlParameter("@Cust_Code", System.Data.DbType.AnsiString));
             sqlParameters1["@Cust_Code"].SourceColumn = "Cust_Code";
@@ -124,8 +124,8 @@ namespace DAL
             sqlParameters1.Add(new System.Data.SqlClient.SqlParameter("@Startdate", System.Data.DbType.DateTime));
             sqlParameters1["@Startdate"].SourceColumn = "Startdate";
 
-            sqlParameters1.Add(new System.Data.SqlClient.SqlParameter("@status ", System.Data.DbType.Int32));
-            sqlParameters1["@status "].SourceColumn = "status ";
+            sqlParameters1.Add(new System.Data.SqlClient.SqlParameter("@status", System.Data.DbType.Int32));
+            sqlParameters1["@status"].SourceColumn = "status";
         }
 
         /// <summary>
@@ -137,7 +137,7 @@ namespace DAL
             System.Data.SqlClient.SqlParameterCollection sqlParameters1 = commandDelete.Parameters;
 
             sqlParameters1.Add(new System.Data.SqlClient.SqlParameter("@RowID", System.Data.DbType.Int32));
-            sqlParameters1["@RowID"].SourceColumn = "RowID ";
+            sqlParameters1["@RowID"].SourceColumn = "RowID";
         }
     }
 }

@@ -63,11 +63,12 @@ namespace Services.DAL
         public void  AddParameter_Insert(SqlCommand  commandInsert)
         {
         
-            // @Cust_Code is output only and has no source column. The procedure generates the
-            // customer code and passes it back through this parameter, so nothing from the row is
-            // sent for it.
+            // @Cust_Code is output only. The procedure generates the customer code and passes it
+            // back through this parameter into the row's Cust_Code column, so nothing from the row
+            // is sent for it.
             commandInsert.Parameters.Add(new SqlParameter("@Cust_Code",DbType.AnsiString));
             commandInsert.Parameters["@Cust_Code"].Direction=ParameterDirection.Output;
+            commandInsert.Parameters["@Cust_Code"].SourceColumn="Cust_Code";
             // From here on, each parameter takes its value from the row column named in
             // SourceColumn when that row is saved. Every named column must exist in the table
             // passed to UpdateT_custExisting. A column holding DBNull sends NULL to the procedure.
@@ -189,11 +190,11 @@ namespace Services.DAL
         public void  AddParameter_Update(SqlCommand  commandUpdate)
         {
         
-            // With the default source version, the row's current Cust_Code is sent. A row whose
-            // code was edited in the table is therefore matched by its new code, not the one it
-            // was loaded with.
+            // The row's original Cust_Code is sent, so a row whose code was edited in the table is
+            // matched by the code it was loaded with.
             commandUpdate.Parameters.Add(new SqlParameter("@Cust_Code",DbType.AnsiString));
             commandUpdate.Parameters["@Cust_Code"].SourceColumn="Cust_Code";
+            commandUpdate.Parameters["@Cust_Code"].SourceVersion=DataRowVersion.Original;
             commandUpdate.Parameters.Add(new SqlParameter("@Cust_Type",DbType.AnsiString));
             commandUpdate.Parameters["@Cust_Type"].SourceColumn="Cust_Type";
             commandUpdate.Parameters.Add(new SqlParameter("@Cust_BalanceType",DbType.AnsiString));
