@@ -61,18 +61,6 @@ namespace DAL.Tests
             Assert.Equal(0, manager.SelectBusinessDeal(new SelectPaginationParameter(true) { StrSqlSelectCondition = "AND no_such_column = 1" }).Tables.Count);
         }
 
-        private static DataTable BusinessInfo(string user)
-        {
-            return new DALBCustExisting().SelectLatentCustSaleManLevel(new SelectPaginationParameter(true) { StrSqlSelectCondition = " AND T_CustBusinessInfo.BusinessUserName = '" + user + "'" }).Tables["V_LatentCustSaleManLevel"];
-        }
-
-        private static DataTable NewBusinessInfo(string code, string user)
-        {
-            DataTable table = BusinessInfo("none");
-            table.Rows.Add(new object[] { code, "海运", null, user, new DateTime(2024, 1, 1), new DateTime(2024, 12, 31), 1, "出口", null, "华东" });
-            return table;
-        }
-
         [Fact]
         public void J8_J9_SalesMenOfCustomers_AreSavedAndRead()
         {

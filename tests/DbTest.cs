@@ -42,6 +42,20 @@ namespace DAL.Tests
             return (string)row["Cust_Code"];
         }
 
+        /// <summary>A sales man's business rows as a caller loads them: DALBCustExisting.SelectLatentCustSaleManLevel.</summary>
+        protected static DataTable BusinessInfo(string user)
+        {
+            return new Services.DAL.DALBCustExisting().SelectLatentCustSaleManLevel(new SelectPaginationParameter(true) { StrSqlSelectCondition = " AND T_CustBusinessInfo.BusinessUserName = '" + user + "'" }).Tables["V_LatentCustSaleManLevel"];
+        }
+
+        /// <summary>A new business row of a customer and sales man, not yet saved.</summary>
+        protected static DataTable NewBusinessInfo(string code, string user)
+        {
+            DataTable table = BusinessInfo("none");
+            table.Rows.Add(new object[] { code, "海运", null, user, new DateTime(2024, 1, 1), new DateTime(2024, 12, 31), 1, "出口", null, "华东" });
+            return table;
+        }
+
         /// <summary>Runs SQL with its values as parameters @p0, @p1, ...</summary>
         protected static int Exec(string sql, params object[] values)
         {
