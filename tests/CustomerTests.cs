@@ -58,7 +58,7 @@ namespace DAL.Tests
             DataTable deal = manager.SelectBusinessDeal(new SelectPaginationParameter(true) { StrSqlSelectCondition = "AND Main_Business_Man LIKE '" + man + "%'" }).Tables["T_custExisting"];
             Assert.Equal(new object[] { first, second }, new[] { deal.Rows[0]["Cust_Code"], deal.Rows[1]["Cust_Code"] });
             Assert.True(manager.SelectBusinessDeal(null).Tables["T_custExisting"].Rows.Count >= 2);
-            Assert.Equal(0, manager.SelectBusinessDeal(new SelectPaginationParameter(true) { StrSqlSelectCondition = "AND no_such_column = 1" }).Tables.Count);
+            Assert.Empty(manager.SelectBusinessDeal(new SelectPaginationParameter(true) { StrSqlSelectCondition = "AND no_such_column = 1" }).Tables);
         }
 
         [Fact]
