@@ -341,7 +341,7 @@ namespace SqlServerStandIn
             StringBuilder text = new StringBuilder();
             StringBuilder call = new StringBuilder("CALL `" + procedure + "`(");
             MySqlCommand command = NewCommand("");
-            List<RpcParameter> outputs = new List<RpcParameter>();
+            List<KeyValuePair<RpcParameter, string>> outputs = new List<KeyValuePair<RpcParameter, string>>();
             bool[] bound = new bool[parameters.Count];
             for (int i = 0; i < declared.Count; i++)
             {
@@ -354,9 +354,10 @@ namespace SqlServerStandIn
                     call.Append("@p" + i);
                     continue;
                 }
-                text.Append("SET @standin_out" + i + " = @p" + i + "; ");
-                call.Append("@standin_out" + i);
-                if (given != null && given.Output) outputs.Add(new RpcParameter { Ordinal = given.Ordinal, Name = given.Name, Value = i });
+                string variable = "@standin_out" + i;
+                text.Append("SET " + variable + " = @p" + i + "; ");
+                call.Append(variable);
+                if (given != null && given.Output) outputs.Add(new KeyValuePair<RpcParameter, string>(given, variable));
             }
             for (int i = 0; i < parameters.Count; i++)
             {
@@ -366,12 +367,9 @@ namespace SqlServerStandIn
             SendAffected(RunAndSend(command, TdsWriter.DoneInProc));
             if (outputs.Count == 0) return;
 
-            StringBuilder select = new StringBuilder("SELECT ");
-            for (int i = 0; i < outputs.Count; i++)
-            {
-                select.Append(i > 0 ? ", @standin_out" : "@standin_out").Append(outputs[i].Value);
-            }
-            using (MySqlCommand read = NewCommand(select.ToString()))
+            string[] variables = new string[outputs.Count];
+            for (int i = 0; i < outputs.Count; i++) variables[i] = outputs[i].Value;
+            using (MySqlCommand read = NewCommand("SELECT " + string.Join(", ", variables)))
             using (MySqlDataReader reader = read.ExecuteReader())
             {
                 reader.Read();
@@ -381,7 +379,7 @@ namespace SqlServerStandIn
                     if (value is byte[]) value = Encoding.UTF8.GetString((byte[])value);
                     ColumnType type = ColumnType.ForClrType(value.GetType());
                     if (type.Kind == ColumnKind.Decimal) type.Scale = (byte)((decimal.GetBits((decimal)value)[3] >> 16) & 0xFF);
-                    output.ReturnValue(outputs[i].Ordinal, outputs[i].Name, type, value);
+                    output.ReturnValue(outputs[i].Key.Ordinal, outputs[i].Key.Name, type, value);
                 }
             }
         }
