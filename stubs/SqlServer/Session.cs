@@ -194,22 +194,13 @@ namespace SqlServerStandIn
             }
             catch (Exception e)
             {
-                byte[] before = output.ToArray();
-                output.Reset();
-                output.Bytes(Slice(before, start));
+                output.Truncate(start);
                 MySqlException mysql = e as MySqlException;
                 StandInException standIn = e as StandInException;
                 int number = mysql != null ? mysql.Number : standIn != null ? standIn.Number : 50000;
                 output.Error(number, 16, e.Message);
                 output.DoneToken(doneToken, TdsWriter.DoneError, 0, 0);
             }
-        }
-
-        private static byte[] Slice(byte[] bytes, int length)
-        {
-            byte[] slice = new byte[length];
-            Array.Copy(bytes, slice, length);
-            return slice;
         }
 
         private void Batch(byte[] message)

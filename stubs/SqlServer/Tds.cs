@@ -35,7 +35,6 @@ namespace SqlServerStandIn
     /// <summary>Reads the little-endian fields of a request payload.</summary>
     internal sealed class TdsReader
     {
-        private static readonly DateTime BaseDate = new DateTime(1900, 1, 1);
         private readonly byte[] data;
         public int Position;
 
@@ -74,10 +73,10 @@ namespace SqlServerStandIn
                         if (type == 0x6D) { double d = length == 4 ? BitConverter.ToSingle(data, Position) : BitConverter.ToDouble(data, Position); Position += length; return d; }
                         if (type == 0x6F)
                         {
-                            if (length == 4) { int days4 = UShort(); int minutes = UShort(); return BaseDate.AddDays(days4).AddMinutes(minutes); }
+                            if (length == 4) { int days4 = UShort(); int minutes = UShort(); return TdsWriter.BaseDate.AddDays(days4).AddMinutes(minutes); }
                             int days = Int();
                             uint ticks = (uint)Int();
-                            return BaseDate.AddDays(days).AddTicks((long)Math.Round(ticks * 100000.0 / 3));
+                            return TdsWriter.BaseDate.AddDays(days).AddTicks((long)Math.Round(ticks * 100000.0 / 3));
                         }
                         switch (length)
                         {
@@ -168,11 +167,13 @@ namespace SqlServerStandIn
         /// <summary>Chinese_PRC_CI_AS: LCID 0x0804, ignore case, kana and width; code page 936.</summary>
         public static readonly byte[] Collation = { 0x04, 0x08, 0xD0, 0x00, 0x00 };
 
-        private static readonly DateTime BaseDate = new DateTime(1900, 1, 1);
+        /// <summary>Day 0 of SQL Server's datetime.</summary>
+        public static readonly DateTime BaseDate = new DateTime(1900, 1, 1);
         private readonly MemoryStream buffer = new MemoryStream();
 
         public int Length { get { return (int)buffer.Length; } }
         public void Reset() { buffer.SetLength(0); }
+        public void Truncate(int length) { buffer.SetLength(length); }
         public byte[] ToArray() { return buffer.ToArray(); }
 
         public void Byte(int v) { buffer.WriteByte((byte)v); }
