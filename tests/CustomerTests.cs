@@ -15,12 +15,26 @@ namespace DAL.Tests
         }
 
         [Fact]
-        public void J6_SaveCustomer_GetsItsGeneratedCode()
+        public void J6_SaveCustomers_EachGetsItsGeneratedCode()
         {
             string name = NewKey("客户");
             string code = SaveCustomer(name, "王五");
             Assert.StartsWith("KH", code);
             Assert.Equal(name, NameOf(code));
+
+            DataSet ds = Customers("AND 1=0");
+            DataTable table = ds.Tables["T_custExisting"];
+            string[] names = { NewKey("客户"), NewKey("客户") };
+            foreach (string each in names)
+            {
+                DataRow row = table.Rows.Add();
+                row["Cust_Name"] = each;
+                row["Main_Business_Man"] = "王五";
+            }
+            Assert.True(new transT_custExisting().transupdateT_custExisting(ds));
+            string first = (string)table.Rows[0]["Cust_Code"], second = (string)table.Rows[1]["Cust_Code"];
+            Assert.NotEqual(first, second);
+            Assert.Equal(names, new[] { NameOf(first), NameOf(second) });
         }
 
         [Fact]

@@ -69,6 +69,7 @@ namespace Services.DAL
             commandInsert.Parameters.Add(new SqlParameter("@Cust_Code",DbType.AnsiString));
             commandInsert.Parameters["@Cust_Code"].Direction=ParameterDirection.Output;
             commandInsert.Parameters["@Cust_Code"].SourceColumn="Cust_Code";
+            commandInsert.Parameters["@Cust_Code"].Size=20;
             // From here on, each parameter takes its value from the row column named in
             // SourceColumn when that row is saved. Every named column must exist in the table
             // passed to UpdateT_custExisting. A column holding DBNull sends NULL to the procedure.
