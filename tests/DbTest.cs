@@ -45,7 +45,7 @@ namespace DAL.Tests
         /// <summary>A sales man's business rows as a caller loads them: DALBCustExisting.SelectLatentCustSaleManLevel.</summary>
         protected static DataTable BusinessInfo(string user)
         {
-            return new Services.DAL.DALBCustExisting().SelectLatentCustSaleManLevel(new SelectPaginationParameter(true) { StrSqlSelectCondition = " AND T_CustBusinessInfo.BusinessUserName = '" + user + "'" }).Tables["V_LatentCustSaleManLevel"];
+            return new Services.DAL.DALBCustExisting().SelectLatentCustSaleManLevel(new SelectPaginationParameter(true) { StrSqlSelectCondition = "AND T_CustBusinessInfo.BusinessUserName = '" + user + "'" }).Tables["V_LatentCustSaleManLevel"];
         }
 
         /// <summary>A new business row of a customer and sales man, not yet saved.</summary>

@@ -1,3 +1,4 @@
+using System;
 using System.Data;
 using Xunit;
 
@@ -83,6 +84,10 @@ namespace DAL.Tests
             Assert.Single(plans.Rows);
             Assert.Equal("900", plans.Rows[0]["SALES_PLAN_MON_12"]);
             Assert.Equal("100", plans.Rows[0]["SALES_PLAN_MON_1"]);
+
+            plans.Rows.Add(area, "2024");
+            Exception duplicate = Assert.ThrowsAny<Exception>(() => dal.UpdateSalesYearPlan(plans));
+            Assert.Equal("EX0_WZ0001:请不要输入重复值", LogWriter.CheckAndWriteError(duplicate));
         }
 
         [Fact]

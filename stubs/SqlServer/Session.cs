@@ -6,6 +6,7 @@ using System.Data;
 using System.IO;
 using System.Net.Sockets;
 using System.Text;
+using System.Text.RegularExpressions;
 using MySqlConnector;
 
 namespace SqlServerStandIn
@@ -198,7 +199,17 @@ namespace SqlServerStandIn
                 MySqlException mysql = e as MySqlException;
                 StandInException standIn = e as StandInException;
                 int number = mysql != null ? mysql.Number : standIn != null ? standIn.Number : 50000;
-                output.Error(number, 16, e.Message);
+                string text = e.Message;
+                if (mysql != null && mysql.ErrorCode == MySqlErrorCode.DuplicateKeyEntry)
+                {
+                    // SQL Server's error for a violated primary key or unique constraint
+                    Match entry = Regex.Match(text, "^Duplicate entry '(.*)' for key '?([^']*)'?$", RegexOptions.Singleline);
+                    number = 2627;
+                    text = entry.Success
+                        ? "违反了约束“" + entry.Groups[2].Value + "”。不能在表中插入重复键。重复键值为 (" + entry.Groups[1].Value + ")。"
+                        : "不能在表中插入重复键。" + text;
+                }
+                output.Error(number, 16, text);
                 output.DoneToken(doneToken, TdsWriter.DoneError, 0, 0);
             }
         }
@@ -208,13 +219,53 @@ namespace SqlServerStandIn
             TdsReader reader = new TdsReader(message, 0);
             reader.SkipAllHeaders();
             string text = Encoding.Unicode.GetString(message, reader.Position, message.Length - reader.Position);
-            long affected = RunAndSend(NewCommand(text), TdsWriter.Done);
+            long affected = RunAndSend(NewCommand(SplitNumbersFromWords(text)), TdsWriter.Done);
             output.DoneToken(TdsWriter.Done, affected >= 0 ? TdsWriter.DoneCount : (ushort)0, (ushort)(affected >= 0 ? 0xC3 : 0), Math.Max(affected, 0));
         }
 
         private MySqlCommand NewCommand(string text)
         {
             return new MySqlCommand(text, db, transaction);
+        }
+
+        /// <summary>
+        /// SQL Server ends a number at the first letter (1=1AND reads as 1=1 AND); MariaDB reads 1AND
+        /// as a name. A number that starts a token and is directly followed by a letter gets a blank,
+        /// except an exponent (1e5) and a binary literal (0x1F). Quoted text is left as it is.
+        /// </summary>
+        private static string SplitNumbersFromWords(string text)
+        {
+            StringBuilder split = new StringBuilder(text.Length);
+            char quote = '\0';
+            for (int i = 0; i < text.Length; i++)
+            {
+                char c = text[i];
+                split.Append(c);
+                if (quote != '\0')
+                {
+                    if (c == '\\' && quote != '`' && i + 1 < text.Length) split.Append(text[++i]);
+                    else if (c == quote) quote = '\0';
+                    continue;
+                }
+                if (c == '\'' || c == '"' || c == '`')
+                {
+                    quote = c;
+                    continue;
+                }
+                char before = i > 0 ? text[i - 1] : ' ';
+                if (!char.IsDigit(c) || char.IsLetterOrDigit(before) || before == '_' || before == '@' || before == '#' || before == '$') continue;
+                int end = i + 1;
+                while (end < text.Length && (char.IsDigit(text[end]) || text[end] == '.')) end++;
+                split.Append(text, i + 1, end - i - 1);
+                bool zero = c == '0' && end == i + 1;
+                i = end - 1;
+                if (end >= text.Length || !char.IsLetter(text[end])) continue;
+                char next = end + 1 < text.Length ? text[end + 1] : ' ';
+                bool exponent = (text[end] == 'e' || text[end] == 'E') && (char.IsDigit(next) || ((next == '+' || next == '-') && end + 2 < text.Length && char.IsDigit(text[end + 2])));
+                bool binary = zero && (text[end] == 'x' || text[end] == 'X');
+                if (!exponent && !binary) split.Append(' ');
+            }
+            return split.ToString();
         }
 
         /// <summary>Sends every result set of the command; returns the rows that it changed, or -1.</summary>
@@ -295,7 +346,7 @@ namespace SqlServerStandIn
         /// <summary>sp_executesql: the statement runs with the parameters that it declares.</summary>
         private void ExecuteSql(List<RpcParameter> parameters)
         {
-            MySqlCommand command = NewCommand((string)parameters[0].Value);
+            MySqlCommand command = NewCommand(SplitNumbersFromWords((string)parameters[0].Value));
             for (int i = 2; i < parameters.Count; i++)
             {
                 command.Parameters.AddWithValue(parameters[i].Name.Trim(), parameters[i].Value);
