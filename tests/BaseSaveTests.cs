@@ -129,6 +129,28 @@ namespace DAL.Tests
         }
 
         [Fact]
+        public void NonAutonomousInstance_WorksOnTheCallersOpenConnectionAndTransaction()
+        {
+            string byCommand = NewKey("J3"), byQuery = NewKey("J3"), byAdapter = NewKey("J3");
+            using (SqlConnection conn = new SqlConnection(ConnectionString))
+            {
+                conn.Open();
+                SqlTransaction tran = conn.BeginTransaction();
+                DataAccessBase data = new DataAccessBase(false, ConflictModel.RollBack, conn, tran, null);
+                Assert.Equal(1, data.SelectNonQuery(new SqlCommand("INSERT INTO T_TestItem (Item_Code) VALUES ('" + byCommand + "')", conn, tran)));
+                Assert.Equal(1, data.ExecuteNonQuery(new SqlCommand("INSERT INTO T_TestItem (Item_Code) VALUES ('" + byQuery + "')")));
+                Assert.True(data.DBAdapterUpdate(Items(byAdapter), Insert(), Update(), Delete()));
+                Assert.Equal(ConnectionState.Open, conn.State);
+                tran.Rollback();
+
+                SqlCommand named = new SqlCommand("SELECT @TableName AS Named");
+                named.Parameters.AddWithValue("@TableName", "Found");
+                Assert.Equal("Found", new DataAccessBase(false, ConflictModel.RollBack, conn, null, null).ConvertToDS(named).Tables["Found"].Rows[0][0]);
+            }
+            Assert.Equal(0, Convert.ToInt32(Scalar("SELECT COUNT(*) FROM T_TestItem WHERE Item_Code IN (@p0, @p1, @p2)", byCommand, byQuery, byAdapter)));
+        }
+
+        [Fact]
         public void Saves_RejectAMissingTableOrMissingCommands()
         {
             DataAccessBase data = new DataAccessBase();

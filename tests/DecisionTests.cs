@@ -14,7 +14,7 @@ namespace DAL.Tests
             string cust = NewKey("R"), currency = NewKey("美元");
             Exec("INSERT INTO T_baseBalanceExchange_Rate (Contract_Currency, Balance_Currency, Exchange_Rate, Rate_Date) VALUES (@p0, '人民币', 6.12345, '2024-03')", currency);
             Exec(@"INSERT INTO T_BalanceReceivable (Cust_Code, Currency_Type_Name, TheirRange, AmountReceivable, ReceivedMoney)
-                   VALUES (@p0, '人民币', '2024-03', 500, 200), (@p0, @p1, '2024-03', 10, 4), (@p0, @p1, '2024-04', 10, 4)", cust, currency);
+                   VALUES (@p0, '人民币', '2024-03', 500, 200), (@p0, @p1, '2024-03', 10, 4), (@p0, @p1, '2024-04', 10, 4), (@p0, @p1, NULL, 10, 4)", cust, currency);
             DALDecisionAccountsSum dal = new DALDecisionAccountsSum();
 
             SelectPaginationParameter all = new SelectPaginationParameter(true) { StrSqlSelectCondition = "AND Cust_Code = '" + cust + "' ORDER BY RowID" };
@@ -22,6 +22,7 @@ namespace DAL.Tests
             Assert.Equal(new object[] { "500.00", "300.00" }, new[] { rows.Rows[0]["RMB_Fee"], rows.Rows[0]["RMB_Balance"] });
             Assert.Equal(new object[] { "61.23", "36.74" }, new[] { rows.Rows[1]["RMB_Fee"], rows.Rows[1]["RMB_Balance"] });
             Assert.Equal(new object[] { "未找到汇率", "未找到汇率" }, new[] { rows.Rows[2]["RMB_Fee"], rows.Rows[2]["RMB_Balance"] });
+            Assert.Equal(new object[] { "未找到汇率", "未找到汇率" }, new[] { rows.Rows[3]["RMB_Fee"], rows.Rows[3]["RMB_Balance"] });
 
             SelectPaginationParameter page = new SelectPaginationParameter(false) { StrSqlSelectCondition = "AND Cust_Code = '" + cust + "'", StrOrderField = "RowID", IntPageSize = 2, IntPageIndex = 1 };
             rows = dal.SelectBalanceReceivableFollowInfo(page).Tables["V_BalanceReceivableFollowInfo"];

@@ -65,7 +65,7 @@ namespace DAL
                     exchange_rate = new decimal(0);
                     if (!dataRow["Currency_Type_Name"].ToString().Equals("人民币"))
                     {
-                        DataRow[] rows = objDs.Tables["T_baseBalanceExchange_Rate"].Select("Contract_Currency = '" + (dataRow["Currency_Type_Name"] == DBNull.Value ? "" : dataRow["Currency_Type_Name"].ToString()) + "' AND Balance_Currency = '人民币' and Rate_Date = '" + Convert.ToDateTime(dataRow["TheirRange"] == DBNull.Value ? "" : dataRow["TheirRange"].ToString()).ToString("yyyy-MM") + "'");
+                        DataRow[] rows = objDs.Tables["T_baseBalanceExchange_Rate"].Select("Contract_Currency = '" + (dataRow["Currency_Type_Name"] == DBNull.Value ? "" : dataRow["Currency_Type_Name"].ToString()) + "' AND Balance_Currency = '人民币' and Rate_Date = '" + Convert.ToDateTime(dataRow["TheirRange"] == DBNull.Value ? null : dataRow["TheirRange"].ToString()).ToString("yyyy-MM") + "'");
                         if (rows.Length > 0)
                         {
                             exchange_rate = Convert.ToDecimal(rows[0]["Exchange_Rate"]);

@@ -42,7 +42,7 @@ namespace DAL
                 mDatabase.AddInParameter(command, "@Operate_Date", DbType.DateTime, DateTime.Now);
                 mDatabase.AddInParameter(command, "@OperationCompanyCode", DbType.AnsiString, Header.OprationCompany);
                 mDatabase.AddInParameter(command, "@SysCompanyCode", DbType.AnsiString, Header.SysUseCompany);
-                int result = mDatabase.ExecuteNonQuery(command);
+                int result = tran == null ? mDatabase.ExecuteNonQuery(command) : mDatabase.ExecuteNonQuery(command, tran);
                 if (result < 1)
                 {
                     return false;
@@ -51,6 +51,7 @@ namespace DAL
             catch (Exception ex)
             {
                 ErrorLogWirte(ex);
+                return false;
             }
             return true;
 
@@ -80,6 +81,7 @@ namespace DAL
             catch (Exception ex)
             {
                 ErrorLogWirte(ex);
+                return false;
             }
             finally
             {
@@ -115,6 +117,7 @@ namespace DAL
             catch (Exception ex)
             {
                 ErrorLogWirte(ex);
+                return false;
             }
             return true;
         }
@@ -143,6 +146,7 @@ namespace DAL
             catch (Exception ex)
             {
                 ErrorLogWirte(ex);
+                return false;
             }
             return true;
         }

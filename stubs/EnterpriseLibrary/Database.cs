@@ -1,6 +1,7 @@
 // Stand-in for Microsoft.Practices.EnterpriseLibrary.Data.Database, which no registry here serves.
-// Only the three members that DAL.LogWriter calls; the command really runs over
-// System.Data.SqlClient on the connection string that the caller makes it with.
+// Only the members that DAL.LogWriter calls; the command really runs over
+// System.Data.SqlClient on the connection string that the caller makes it with, or in the
+// transaction that the caller hands in.
 using System.Data;
 using System.Data.Common;
 using System.Data.SqlClient;
@@ -38,6 +39,13 @@ namespace Microsoft.Practices.EnterpriseLibrary.Data
                 command.Connection = connection;
                 return command.ExecuteNonQuery();
             }
+        }
+
+        public int ExecuteNonQuery(DbCommand command, DbTransaction transaction)
+        {
+            command.Connection = transaction.Connection;
+            command.Transaction = transaction;
+            return command.ExecuteNonQuery();
         }
     }
 }

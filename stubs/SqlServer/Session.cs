@@ -314,6 +314,7 @@ namespace SqlServerStandIn
             public int Ordinal;
             public string Name;
             public bool Output;
+            public byte Type;
             public object Value;
         }
 
@@ -333,6 +334,7 @@ namespace SqlServerStandIn
                     if (next == 0x80 || next == 0xFF || next == 0xFE) break;
                     RpcParameter parameter = new RpcParameter { Ordinal = parameters.Count, Name = reader.Unicode(next) };
                     parameter.Output = (reader.Byte() & 0x01) != 0;
+                    parameter.Type = message[reader.Position];
                     parameter.Value = reader.TypedValue();
                     parameters.Add(parameter);
                 }
@@ -419,6 +421,13 @@ namespace SqlServerStandIn
                 {
                     object value = reader.GetValue(i);
                     if (value is byte[]) value = Encoding.UTF8.GetString((byte[])value);
+                    if (outputs[i].Key.Type == 0x26 && value is string)
+                    {
+                        // SQL Server answers an OUTPUT parameter in the int type that the client declared
+                        long number;
+                        if (!long.TryParse((string)value, out number)) throw new StandInException(245, "Conversion failed when converting the varchar value '" + value + "' to data type int.");
+                        value = number;
+                    }
                     ColumnType type = ColumnType.ForClrType(value.GetType());
                     if (type.Kind == ColumnKind.Decimal) type.Scale = (byte)((decimal.GetBits((decimal)value)[3] >> 16) & 0xFF);
                     output.ReturnValue(outputs[i].Key.Ordinal, outputs[i].Key.Name, type, value);

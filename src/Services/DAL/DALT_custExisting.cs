@@ -66,7 +66,7 @@ namespace Services.DAL
             // @Cust_Code is output only. The procedure generates the customer code and passes it
             // back through this parameter into the row's Cust_Code column, so nothing from the row
             // is sent for it.
-            commandInsert.Parameters.Add(new SqlParameter("@Cust_Code",DbType.AnsiString));
+            commandInsert.Parameters.Add(new SqlParameter("@Cust_Code",SqlDbType.VarChar));
             commandInsert.Parameters["@Cust_Code"].Direction=ParameterDirection.Output;
             commandInsert.Parameters["@Cust_Code"].SourceColumn="Cust_Code";
             commandInsert.Parameters["@Cust_Code"].Size=20;

@@ -246,7 +246,10 @@ namespace SoftSales.DAL.PublicControl
                     selectCommand.Connection = mConn;
                 }
 
-                selectCommand.Connection.Open();
+                if (selectCommand.Connection.State != ConnectionState.Open)
+                {
+                    selectCommand.Connection.Open();
+                }
                 return selectCommand.ExecuteNonQuery();
             }
             finally
@@ -325,12 +328,12 @@ namespace SoftSales.DAL.PublicControl
             {
                 mConn.Open(); //打开连接
             }
-            SqlTransaction mtx = mConn.BeginTransaction(); //开始事务链接
+            SqlTransaction mtx = mIsAutonomy ? mConn.BeginTransaction() : mTran; //开始事务链接，非自主时用调用者的事务
             int iRow;
 
             try
             {
-                using (mtx)
+                using (mIsAutonomy ? mtx : null)
                 {
                     //存在插入，直接赋值
                     if (commandInsert != null)
@@ -356,7 +359,7 @@ namespace SoftSales.DAL.PublicControl
 
 
                     iRow = dbAdapter.Update(updataTable);
-                    mtx.Commit(); //提交源数据到数据库 
+                    if (mIsAutonomy) mtx.Commit(); //提交源数据到数据库 
 
                     //清空执行load参数                             
                     if (dbAdapter.UpdateCommand != null) dbAdapter.UpdateCommand.Parameters.Clear();
@@ -369,7 +372,7 @@ namespace SoftSales.DAL.PublicControl
             {
                 try
                 {
-                    mtx.Rollback(); //返回事务
+                    if (mIsAutonomy) mtx.Rollback(); //返回事务
                 }
                 catch
                 {
@@ -379,7 +382,7 @@ namespace SoftSales.DAL.PublicControl
             }
             finally
             {
-                if (mConn != null && mConn.State == ConnectionState.Open)
+                if (mIsAutonomy && mConn != null && mConn.State == ConnectionState.Open)
                 {
                     mConn.Close();
                 }
@@ -415,29 +418,29 @@ namespace SoftSales.DAL.PublicControl
                 mConn.Open(); //false
             }
 
-            using (SqlTransaction mtx = mConn.BeginTransaction())
+            using (SqlTransaction mtx = mIsAutonomy ? mConn.BeginTransaction() : null)
             {
                 try
                 {
-                    sqlCmd.Transaction = mtx;
+                    sqlCmd.Transaction = mIsAutonomy ? mtx : mTran;
                     iRow = sqlCmd.ExecuteNonQuery();
                     if (!String.IsNullOrEmpty(OutParameterName))
                     {
                         rtString = sqlCmd.Parameters[OutParameterName].Value.ToString();
                     }
 
-                    mtx.Commit(); //提交源数据到数据库 
+                    if (mIsAutonomy) mtx.Commit(); //提交源数据到数据库 
 
                     sqlCmd.Parameters.Clear();
                 }
                 catch (Exception ex)
                 {
-                    mtx.Rollback();
+                    if (mIsAutonomy) mtx.Rollback();
                     throw new Exception(ex.Message);
                 }
                 finally
                 {
-                    if (mConn != null && mConn.State == ConnectionState.Open)
+                    if (mIsAutonomy && mConn != null && mConn.State == ConnectionState.Open)
                     {
                         mConn.Close();
                     }
@@ -508,23 +511,23 @@ namespace SoftSales.DAL.PublicControl
             }
 
 
-            using (SqlTransaction mtx = mConn.BeginTransaction())
+            using (SqlTransaction mtx = mIsAutonomy ? mConn.BeginTransaction() : null)
             {
                 try
                 {
                     sqlCmd.Connection = mConn;
-                    sqlCmd.Transaction = mtx;
+                    sqlCmd.Transaction = mIsAutonomy ? mtx : mTran;
                     iRow = sqlCmd.ExecuteNonQuery();
-                    mtx.Commit(); //提交源数据到数据库                      
+                    if (mIsAutonomy) mtx.Commit(); //提交源数据到数据库                      
                 }
                 catch (Exception ex)
                 {
-                    mtx.Rollback(); //返回事务
+                    if (mIsAutonomy) mtx.Rollback(); //返回事务
                     throw new Exception(ex.Message);
                 }
                 finally
                 {
-                    if (mConn != null && mConn.State == ConnectionState.Open)
+                    if (mIsAutonomy && mConn != null && mConn.State == ConnectionState.Open)
                     {
                         mConn.Close();
                     }
@@ -624,6 +627,8 @@ namespace SoftSales.DAL.PublicControl
             #region
             if (mOprationData == null)
                 throw new ArgumentNullException("DataTable");
+            mAdapter.RowUpdating -= new SqlRowUpdatingEventHandler(mAdapter_RowUpdating);
+            mAdapter.RowUpdated -= new SqlRowUpdatedEventHandler(mAdapter_RowUpdated);
             mAdapter.RowUpdating += new SqlRowUpdatingEventHandler(mAdapter_RowUpdating);
             mAdapter.RowUpdated += new SqlRowUpdatedEventHandler(mAdapter_RowUpdated);
 
@@ -730,7 +735,7 @@ namespace SoftSales.DAL.PublicControl
                         strSqlSelectCondition = strSqlSelectCondition.Substring(5);
                     }
 
-                    if (strSqlSelectCondition.Length < 4 || strSqlSelectCondition.Substring(0, 4).ToUpper() != "AND ")
+                    if (strSqlSelectCondition.Length < 4 || (strSqlSelectCondition.Substring(0, 4).ToUpper() != "AND " && strSqlSelectCondition.Substring(0, 4).ToUpper() != "AND("))
                     {
                         strSqlSelectCondition = "AND " + strSqlSelectCondition;
                     }
@@ -994,7 +999,10 @@ namespace SoftSales.DAL.PublicControl
         /// <returns>DataSet</returns>
         public DataSet ConvertToDS(SqlCommand comm)
         {
-            mConn.Open();
+            if (mConn.State != ConnectionState.Open)
+            {
+                mConn.Open();
+            }
             comm.Connection = mConn;
 
             DataSet ds = new DataSet();
