@@ -58,11 +58,11 @@ namespace DAL
                 {
                     objDs.Tables["V_BalanceReceivableFollowInfo"].Columns.Add("RMB_Balance", typeof(decimal));
                 }
-                decimal exchange_rate = new decimal(0);
-                decimal rmb_fee = new decimal(0);
+                decimal exchange_rate = 0m;
+                decimal rmb_fee = 0m;
                 foreach (DataRow dataRow in objDs.Tables["V_BalanceReceivableFollowInfo"].Rows)
                 {
-                    exchange_rate = new decimal(0);
+                    exchange_rate = 0m;
                     if (!dataRow["Currency_Type_Name"].ToString().Equals("人民币"))
                     {
                         DataRow[] rows = objDs.Tables["T_baseBalanceExchange_Rate"].Select("Contract_Currency = '" + (dataRow["Currency_Type_Name"] == DBNull.Value ? "" : dataRow["Currency_Type_Name"].ToString()) + "' AND Balance_Currency = '人民币' and Rate_Date = '" + Convert.ToDateTime(dataRow["TheirRange"] == DBNull.Value ? null : dataRow["TheirRange"].ToString()).ToString("yyyy-MM") + "'");
@@ -73,7 +73,7 @@ namespace DAL
                     }
                     else
                     {
-                        exchange_rate = new decimal(0);
+                        exchange_rate = 0m;
                     }
                     if (dataRow["RMB_Fee"] == DBNull.Value)
                     {
@@ -83,7 +83,7 @@ namespace DAL
                     {
                         dataRow["RMB_Balance"] = Convert.ToDecimal(dataRow["AmountReceivable"] == DBNull.Value ? 0 : dataRow["AmountReceivable"]) - Convert.ToDecimal(dataRow["ReceivedMoney"] == DBNull.Value ? 0 : dataRow["ReceivedMoney"]);
                     }
-                    if (exchange_rate != new decimal(0))
+                    if (exchange_rate != 0m)
                     {
                         if (!dataRow["Currency_Type_Name"].ToString().Equals("人民币"))
                         {

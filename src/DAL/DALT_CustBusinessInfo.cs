@@ -9,9 +9,7 @@ namespace DAL
     using System.Data.SqlClient;
     using System.Data.Common;
     using Microsoft.Practices.EnterpriseLibrary.Data;  //企业库
-    using SortOrd = System.String;
     using MODEL;
-    using System.Reflection.Emit;
     using System.Data;
 
     /// <summary>
@@ -48,84 +46,80 @@ namespace DAL
         /// </summary>
         public bool UpdateT_CustBusinessInfo(DataTable dt)
         {
-            bool isupdate = false;
-
             // One adapter pass sends each row by its state: added rows to the insert procedure,
             // modified rows to the update procedure, deleted rows to the delete procedure. Rows
             // left unchanged are not sent.
-            isupdate = DBAdapterUpdate(
+            return DBAdapterUpdate(
                 dt,
                 InitSqlSPCommand("P_CustBusinessInfo_ADD_new ", SqlCommandOptEnum.InsertOpt),
                 InitSqlSPCommand("P_CustBusinessInfo_Update_new ", SqlCommandOptEnum.UpdateOpt),
                 InitSqlSPCommand("P_CustBusinessInfo_Delete_new", SqlCommandOptEnum.DeleteOpt));
-
-            return isupdate;
         }
 
         //Insert
         public void AddParameter_Insert(System.Data.SqlClient.SqlCommand commandInsert)
         {
-            System.Data.SqlClient.SqlParameterCollection sqlParameters1 = commandInsert.Parameters;
+            System.Data.SqlClient.SqlParameterCollection sqlParameters = commandInsert.Parameters;
 
 
             //设置参数值
-            sqlParameters1.Add(new System.Data.SqlClient.SqlParameter("@Cust_Code", System.Data.DbType.AnsiString));
-            sqlParameters1["@Cust_Code"].SourceColumn = "Cust_Code";
+            sqlParameters.Add(new System.Data.SqlClient.SqlParameter("@Cust_Code", System.Data.DbType.AnsiString));
+            sqlParameters["@Cust_Code"].SourceColumn = "Cust_Code";
 
-            sqlParameters1.Add(new System.Data.SqlClient.SqlParameter("@BusinessUserName", System.Data.DbType.AnsiString));
-            sqlParameters1["@BusinessUserName"].SourceColumn = "BusinessUserName";
+            sqlParameters.Add(new System.Data.SqlClient.SqlParameter("@BusinessUserName", System.Data.DbType.AnsiString));
+            sqlParameters["@BusinessUserName"].SourceColumn = "BusinessUserName";
 
-            sqlParameters1.Add(new System.Data.SqlClient.SqlParameter("@Business_Name", System.Data.DbType.AnsiString));
-            sqlParameters1["@Business_Name"].SourceColumn = "Business_Name";
+            sqlParameters.Add(new System.Data.SqlClient.SqlParameter("@Business_Name", System.Data.DbType.AnsiString));
+            sqlParameters["@Business_Name"].SourceColumn = "Business_Name";
 
-            sqlParameters1.Add(new System.Data.SqlClient.SqlParameter("@Business_Type", System.Data.DbType.AnsiString));
-            sqlParameters1["@Business_Type"].SourceColumn = "Business_Type";
+            sqlParameters.Add(new System.Data.SqlClient.SqlParameter("@Business_Type", System.Data.DbType.AnsiString));
+            sqlParameters["@Business_Type"].SourceColumn = "Business_Type";
 
-            sqlParameters1.Add(new System.Data.SqlClient.SqlParameter("@OperationArea", System.Data.DbType.AnsiString));
-            sqlParameters1["@OperationArea"].SourceColumn = "OperationArea";
+            sqlParameters.Add(new System.Data.SqlClient.SqlParameter("@OperationArea", System.Data.DbType.AnsiString));
+            sqlParameters["@OperationArea"].SourceColumn = "OperationArea";
 
-            sqlParameters1.Add(new System.Data.SqlClient.SqlParameter("@enddate", System.Data.DbType.DateTime));
-            sqlParameters1["@enddate"].SourceColumn = "enddate";
+            sqlParameters.Add(new System.Data.SqlClient.SqlParameter("@enddate", System.Data.DbType.DateTime));
+            sqlParameters["@enddate"].SourceColumn = "enddate";
 
-            sqlParameters1.Add(new System.Data.SqlClient.SqlParameter("@Startdate", System.Data.DbType.DateTime));
-            sqlParameters1["@Startdate"].SourceColumn = "Startdate";
+            sqlParameters.Add(new System.Data.SqlClient.SqlParameter("@Startdate", System.Data.DbType.DateTime));
+            sqlParameters["@Startdate"].SourceColumn = "Startdate";
 
-            sqlParameters1.Add(new System.Data.SqlClient.SqlParameter("@status", System.Data.DbType.Int32));
-            sqlParameters1["@status"].SourceColumn = "status";
+            sqlParameters.Add(new System.Data.SqlClient.SqlParameter("@status", System.Data.DbType.Int32));
+            sqlParameters["@status"].SourceColumn = "status";
         }
 
         //Update
         public void AddParameter_Update(System.Data.SqlClient.SqlCommand commandUpdate)
         {
-            System.Data.SqlClient.SqlParameterCollection sqlParameters1 = commandUpdate.Parameters;
+            System.Data.SqlClient.SqlParameterCollection sqlParameters = commandUpdate.Parameters;
 
             //设置参数值
-            sqlParameters1.Add(new System.Data.SqlClient.SqlParameter("@RowID", System.Data.DbType.Int32));
-            sqlParameters1["@RowID"].SourceColumn = "RowID";
+            sqlParameters.Add(new System.Data.SqlClient.SqlParameter("@RowID", System.Data.DbType.Int32));
+            sqlParameters["@RowID"].SourceColumn = "RowID";
 
-            sqlParameters1.Add(new System.Data.SqlClient.SqlParameter("@Cust_Code", System.Data.DbType.AnsiString));
-            sqlParameters1["@Cust_Code"].SourceColumn = "Cust_Code";
+            sqlParameters.Add(new System.Data.SqlClient.SqlParameter("@Cust_Code", System.Data.DbType.AnsiString));
+            sqlParameters["@Cust_Code"].SourceColumn = "Cust_Code";
 
-            sqlParameters1.Add(new System.Data.SqlClient.SqlParameter("@BusinessUserName", System.Data.DbType.AnsiString));
-            sqlParameters1["@BusinessUserName"].SourceColumn = "BusinessUserName";
+            sqlParameters.Add(new System.Data.SqlClient.SqlParameter("@BusinessUserName", System.Data.DbType.AnsiString));
+            sqlParameters["@BusinessUserName"].SourceColumn = "BusinessUserName";
 
-            sqlParameters1.Add(new System.Data.SqlClient.SqlParameter("@Business_Name", System.Data.DbType.AnsiString));
-            sqlParameters1["@Business_Name"].SourceColumn = "Business_Name";
+            sqlParameters.Add(new System.Data.SqlClient.SqlParameter("@Business_Name", System.Data.DbType.AnsiString));
+            sqlParameters["@Business_Name"].SourceColumn = "Business_Name";
 
-            sqlParameters1.Add(new System.Data.SqlClient.SqlParameter("@Business_Type", System.Data.DbType.AnsiString));
-            sqlParameters1["@Business_Type"].SourceColumn = "Business_Type";
+            sqlParameters.Add(new System.Data.SqlClient.SqlParameter("@Business_Type", System.Data.DbType.AnsiString));
+            sqlParameters["@Business_Type"].SourceColumn = "Business_Type";
 
-            sqlParameters1.Add(new System.Data.SqlClient.SqlParameter("@OperationArea", System.Data.DbType.AnsiString));
-            sqlParameters1["@OperationArea"].SourceColumn = "OperationArea";
+            sqlParameters.Add(new System.Data.SqlClient.SqlParameter("@OperationArea", System.Data.DbType.AnsiString));
+            sqlParameters["@OperationArea"].SourceColumn = "OperationArea";
 
-            sqlParameters1.Add(new System.Data.SqlClient.SqlParameter("@enddate", System.Data.DbType.DateTime));
-            sqlParameters1["@enddate"].SourceColumn = "enddate";
+            sqlParameters.Add(new System.Data.SqlClient.SqlParameter("@enddate", System.Data.DbType.DateTime));
+            sqlParameters["@enddate"].SourceColumn = "enddate";
 
-            sqlParameters1.Add(new System.Data.SqlClient.SqlParameter("@Startdate", System.Data.DbType.DateTime));
-            sqlParameters1["@Startdate"].SourceColumn = "Startdate";
+            sqlParameters.Add(new System.Data.SqlClient.SqlParameter("@Startdate", System.Data.DbType.DateTime));
+            sqlParameters["@Startdate"].SourceColumn = "Startdate";
 
-            sqlParameters1.Add(new System.Data.SqlClient.SqlParameter("@status", System.Data.DbType.Int32));
-            sqlParameters1["@status"].SourceColumn = "status";
+            sqlParameters.Add(new System.Data.SqlClient.SqlParameter("@status", System.Data.DbType.Int32));
+            sqlParameters["@status"].SourceColumn = "status";
         }
 
         /// <summary>
@@ -134,10 +128,10 @@ namespace DAL
         /// </summary>
         public void AddParameter_Delete(SqlCommand commandDelete)
         {
-            System.Data.SqlClient.SqlParameterCollection sqlParameters1 = commandDelete.Parameters;
+            System.Data.SqlClient.SqlParameterCollection sqlParameters = commandDelete.Parameters;
 
-            sqlParameters1.Add(new System.Data.SqlClient.SqlParameter("@RowID", System.Data.DbType.Int32));
-            sqlParameters1["@RowID"].SourceColumn = "RowID";
+            sqlParameters.Add(new System.Data.SqlClient.SqlParameter("@RowID", System.Data.DbType.Int32));
+            sqlParameters["@RowID"].SourceColumn = "RowID";
         }
     }
 }

@@ -157,9 +157,9 @@ namespace DAL {
             //取出update语句
             SqlCommand updateCommand = this.InitSqlSPCommand("P_Vedition_VisitCust_Update", SqlCommandOptEnum.UpdateOpt);
             //取出Delete语句
-            SqlCommand daleleInfo = this.InitSqlSPCommand("P_Vedition_VisitCust_Delete", SqlCommandOptEnum.DeleteOpt);
+            SqlCommand deleteCommand = this.InitSqlSPCommand("P_Vedition_VisitCust_Delete", SqlCommandOptEnum.DeleteOpt);
             // 更新到数据库中..
-            return this.DBUpdate(dt, insertCommand, updateCommand, daleleInfo);
+            return this.DBUpdate(dt, insertCommand, updateCommand, deleteCommand);
 
         }
 

@@ -785,7 +785,7 @@ namespace SoftSales.DAL.PublicControl
             {
                 SqlDataAdapter dataAdapter = new SqlDataAdapter();
                 DataSet ds = new DataSet();
-                SqlCommand mommand = new SqlCommand();
+                SqlCommand command = new SqlCommand();
 
                 string strSqlSelectCondition = parameter.StrSqlSelectCondition == null ? "" : parameter.StrSqlSelectCondition.Trim();
                 //WHERE
@@ -807,18 +807,18 @@ namespace SoftSales.DAL.PublicControl
                     throw new Exception("表名不能为空");
                 }
                 //查询分页的List
-                mommand.CommandText = "SELECT COUNT(*) FROM " + parameter.StrTableName + " WHERE 1=1 " + strSqlSelectCondition;
-                mommand.CommandType = CommandType.Text;
+                command.CommandText = "SELECT COUNT(*) FROM " + parameter.StrTableName + " WHERE 1=1 " + strSqlSelectCondition;
+                command.CommandType = CommandType.Text;
 
-                if (mommand.Connection == null)
+                if (command.Connection == null)
                 {
                     conn = Connecter.CreateConnection(); //得到数据库连接
                     if (conn.State != ConnectionState.Open)
                         conn.Open();
-                    mommand.Connection = conn;
+                    command.Connection = conn;
                 }
                 //获取连接
-                object obj = mommand.ExecuteScalar();
+                object obj = command.ExecuteScalar();
 
                 if (obj != null)
                 {
@@ -833,19 +833,19 @@ namespace SoftSales.DAL.PublicControl
                             parameter.IntPageIndex = (modinum == 0) ? parameter.IntPageIndex : parameter.IntPageIndex + 1;
                         }
 
-                        mommand.CommandText = "P_SelectPagination";
-                        mommand.CommandType = CommandType.StoredProcedure;
+                        command.CommandText = "P_SelectPagination";
+                        command.CommandType = CommandType.StoredProcedure;
 
-                        mommand.Parameters.AddWithValue("@TableName", parameter.StrTableName);
-                        mommand.Parameters.AddWithValue("@PageSize", parameter.IntPageSize);
-                        mommand.Parameters.AddWithValue("@PageIndex", parameter.IntPageIndex);
-                        mommand.Parameters.AddWithValue("@OrderType", parameter.IntOrderType);
-                        mommand.Parameters.AddWithValue("@OrderField", parameter.StrOrderField);
-                        mommand.Parameters.AddWithValue("@SelectField", parameter.StrSelectField);
-                        mommand.Parameters.AddWithValue("@strWhere", strSqlSelectCondition);
-                        mommand.Parameters.AddWithValue("@SelectType", 0);
+                        command.Parameters.AddWithValue("@TableName", parameter.StrTableName);
+                        command.Parameters.AddWithValue("@PageSize", parameter.IntPageSize);
+                        command.Parameters.AddWithValue("@PageIndex", parameter.IntPageIndex);
+                        command.Parameters.AddWithValue("@OrderType", parameter.IntOrderType);
+                        command.Parameters.AddWithValue("@OrderField", parameter.StrOrderField);
+                        command.Parameters.AddWithValue("@SelectField", parameter.StrSelectField);
+                        command.Parameters.AddWithValue("@strWhere", strSqlSelectCondition);
+                        command.Parameters.AddWithValue("@SelectType", 0);
                         //ceck paramter
-                        dataAdapter.SelectCommand = mommand;
+                        dataAdapter.SelectCommand = command;
 
                         if (parameter.StrDsTablename == null)
                         {
@@ -906,7 +906,7 @@ namespace SoftSales.DAL.PublicControl
             {
                 SqlDataAdapter dataAdapter = new SqlDataAdapter();
                 DataSet ds = new DataSet();
-                SqlCommand mommand = new SqlCommand();
+                SqlCommand command = new SqlCommand();
 
                 string strSqlSelectCondition = sqlCondition == null ? "" : sqlCondition.Trim();
                 //WHERE
@@ -918,27 +918,27 @@ namespace SoftSales.DAL.PublicControl
                     }
                 }
 
-                mommand.CommandText = "P_SelectPagination";
-                mommand.CommandType = CommandType.StoredProcedure;
+                command.CommandText = "P_SelectPagination";
+                command.CommandType = CommandType.StoredProcedure;
 
-                mommand.Parameters.AddWithValue("@TableName", tableName);
-                mommand.Parameters.AddWithValue("@PageSize", pageSize);
-                mommand.Parameters.AddWithValue("@PageIndex", pageIndex);
-                mommand.Parameters.AddWithValue("@OrderType", orderType);
-                mommand.Parameters.AddWithValue("@OrderField", orderField);
-                mommand.Parameters.AddWithValue("@SelectField", selectField);
-                mommand.Parameters.AddWithValue("@strWhere", strSqlSelectCondition);
-                mommand.Parameters.AddWithValue("@SelectType", selectType);
+                command.Parameters.AddWithValue("@TableName", tableName);
+                command.Parameters.AddWithValue("@PageSize", pageSize);
+                command.Parameters.AddWithValue("@PageIndex", pageIndex);
+                command.Parameters.AddWithValue("@OrderType", orderType);
+                command.Parameters.AddWithValue("@OrderField", orderField);
+                command.Parameters.AddWithValue("@SelectField", selectField);
+                command.Parameters.AddWithValue("@strWhere", strSqlSelectCondition);
+                command.Parameters.AddWithValue("@SelectType", selectType);
 
 
-                if (mommand.Connection == null)
+                if (command.Connection == null)
                 {
                     conn = Connecter.CreateConnection(); //得到数据库连接
                     if (conn.State != ConnectionState.Open)
                         conn.Open();
-                    mommand.Connection = conn;
+                    command.Connection = conn;
                 }
-                dataAdapter.SelectCommand = mommand;
+                dataAdapter.SelectCommand = command;
                 dataAdapter.TableMappings.Add("Table", tableName);  //配置数据库相关列表                                               
                 dataAdapter.Fill(ds); //最终结果集
                 return ds;
