@@ -36,7 +36,7 @@ namespace DAL.Tests
         }
     }
 
-    /// <summary>J3: saves through the base.</summary>
+    /// <summary>Saves through the base.</summary>
     public class BaseSaveTests : DbTest, IClassFixture<ItemTable>
     {
         private static DataTable Items(params string[] codes)
@@ -82,7 +82,7 @@ namespace DAL.Tests
         [Fact]
         public void DBUpdate_InsertsUpdatesAndDeletesRows()
         {
-            string a = NewKey("J3"), b = NewKey("J3");
+            string a = NewKey("Save"), b = NewKey("Save");
             DataTable table = Items(a, b);
             Assert.True(new CommonClass().DBUpdate(table, Insert(), Update(), Delete()));
             Assert.Equal("名称" + b, NameOf(b));
@@ -98,7 +98,7 @@ namespace DAL.Tests
         [Fact]
         public void DBUpdate_ReturnsTheOutputParameter()
         {
-            string key = NewKey("J3");
+            string key = NewKey("Save");
             SqlCommand cmd = new SqlCommand("P_TestItem_ADD") { CommandType = CommandType.StoredProcedure };
             cmd.Parameters.Add("@Item_ID", SqlDbType.Int).Direction = ParameterDirection.Output;
             cmd.Parameters.AddWithValue("@Item_Code", key);
@@ -110,7 +110,7 @@ namespace DAL.Tests
         [Fact]
         public void UpdateData_SavesOnItsOwnConnectionAndInsideACallersTransaction()
         {
-            string own = NewKey("J3"), kept = NewKey("J3"), undone = NewKey("J3");
+            string own = NewKey("Save"), kept = NewKey("Save"), undone = NewKey("Save");
             Assert.True(new ItemAccess(true, ConflictModel.RollBack, null, null, Items(own)).UpdateData());
             Assert.Equal("名称" + own, NameOf(own));
 
@@ -131,7 +131,7 @@ namespace DAL.Tests
         [Fact]
         public void NonAutonomousInstance_WorksOnTheCallersOpenConnectionAndTransaction()
         {
-            string byCommand = NewKey("J3"), byQuery = NewKey("J3"), byAdapter = NewKey("J3");
+            string byCommand = NewKey("Save"), byQuery = NewKey("Save"), byAdapter = NewKey("Save");
             using (SqlConnection conn = new SqlConnection(ConnectionString))
             {
                 conn.Open();
@@ -162,7 +162,7 @@ namespace DAL.Tests
         [Fact]
         public void DBAdapterUpdate_RollsBackEverythingWhenARowFails()
         {
-            string key = NewKey("J3"), taken = NewKey("J3");
+            string key = NewKey("Save"), taken = NewKey("Save");
             Exec("INSERT INTO T_TestItem (Item_Code) VALUES (@p0)", taken);
             Assert.ThrowsAny<Exception>(() => new DataAccessBase().DBAdapterUpdate(Items(key, taken), Insert(), Update(), Delete()));
             Assert.Null(NameOf(key));
@@ -173,7 +173,7 @@ namespace DAL.Tests
         [Fact]
         public void ContinueModel_MarksTheFailingRowAndReturnsFalse()
         {
-            string key = NewKey("J3"), taken = NewKey("J3");
+            string key = NewKey("Save"), taken = NewKey("Save");
             Exec("INSERT INTO T_TestItem (Item_Code) VALUES (@p0)", taken);
             DataTable table = Items(taken, key);
             DataAccessBase data = new DataAccessBase(true, ConflictModel.Continue, null, null, null);

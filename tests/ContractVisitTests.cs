@@ -6,7 +6,7 @@ using Xunit;
 
 namespace DAL.Tests
 {
-    /// <summary>J11–J13: sign contracts, customer visits and visit statistics.</summary>
+    /// <summary>Sign contracts, customer visits and visit statistics.</summary>
     public class ContractVisitTests : DbTest
     {
         private static string[] Column(DataTable table, string column)
@@ -22,7 +22,7 @@ namespace DAL.Tests
         }
 
         [Fact]
-        public void J11_Contracts_AreSavedAndQueriedPagedAndUnpaged()
+        public void Contracts_AreSavedAndQueriedPagedAndUnpaged()
         {
             string cust = NewKey("C"), condition = "AND CustCode = '" + cust + "'";
             DALCustSignContract dal = new DALCustSignContract();
@@ -48,7 +48,7 @@ namespace DAL.Tests
         }
 
         [Fact]
-        public void J11_SelectUseCompanyChild_ReadsTheChildCompanies()
+        public void SelectUseCompanyChild_ReadsTheChildCompanies()
         {
             string code = NewKey("CC");
             Exec("INSERT INTO T_sysUseCompany_Child (ChildCompanyCode, ChildCompanyName) VALUES (@p0, '深圳分公司')", code);
@@ -72,7 +72,7 @@ namespace DAL.Tests
         }
 
         [Fact]
-        public void J12_Visits_AreSavedAndQueried()
+        public void Visits_AreSavedAndQueried()
         {
             string seller = NewKey("S"), condition = "AND SellManID = '" + seller + "'";
             SaveVisits(seller, "KH1", new DateTime(2024, 3, 1), new DateTime(2024, 3, 2));
@@ -89,7 +89,7 @@ namespace DAL.Tests
         }
 
         [Fact]
-        public void J12_BusinessDealsAndSalesMensCustomers()
+        public void BusinessDealsAndSalesMensCustomers()
         {
             string man = NewKey("业务"), condition = "AND Main_Business_Man LIKE '" + man + "%'";
             string second = SaveCustomer(NewKey("客户"), man + "b"), first = SaveCustomer(NewKey("客户"), man + "a");
@@ -107,7 +107,7 @@ namespace DAL.Tests
         }
 
         [Fact]
-        public void J12_ContactsOfLatentCustomers_AreGroupedByCustomerName()
+        public void ContactsOfLatentCustomers_AreGroupedByCustomerName()
         {
             string name = NewKey("客户"), code = SaveCustomer(name, "王五");
             DataTable contacts = new DALVeditionVisitCust_Sum().SelectLinkMain(code).Tables["T_custExisting_Linkman"];
@@ -120,7 +120,7 @@ namespace DAL.Tests
         }
 
         [Fact]
-        public void J13_VisitStatistics_CountTheMonthsVisitsOfEachSalesMan()
+        public void VisitStatistics_CountTheMonthsVisitsOfEachSalesMan()
         {
             string seller = NewKey("S");
             SaveVisits(seller, "KH1", new DateTime(2023, 5, 1), new DateTime(2023, 5, 31, 18, 0, 0), new DateTime(2023, 6, 1));

@@ -6,7 +6,7 @@ using Xunit;
 
 namespace DAL.Tests
 {
-    /// <summary>J6–J10: customers, their sales men and contacts.</summary>
+    /// <summary>Customers, their sales men and contacts.</summary>
     public class CustomerTests : DbTest
     {
         private static string NameOf(string code)
@@ -15,7 +15,7 @@ namespace DAL.Tests
         }
 
         [Fact]
-        public void J6_SaveCustomers_EachGetsItsGeneratedCode()
+        public void SaveCustomers_EachGetsItsGeneratedCode()
         {
             string name = NewKey("客户");
             string code = SaveCustomer(name, "王五");
@@ -38,7 +38,7 @@ namespace DAL.Tests
         }
 
         [Fact]
-        public void J6_Update_FindsTheRowByTheCodeItWasLoadedWith_AndDeleteRemovesIt()
+        public void Update_FindsTheRowByTheCodeItWasLoadedWith_AndDeleteRemovesIt()
         {
             string code = SaveCustomer(NewKey("客户"), "王五");
             DataSet ds = Customers("AND Cust_Code = '" + code + "'");
@@ -55,13 +55,13 @@ namespace DAL.Tests
         }
 
         [Fact]
-        public void J6_NoCustomerTable_Throws()
+        public void NoCustomerTable_Throws()
         {
             Assert.ThrowsAny<Exception>(() => new transT_custExisting().transupdateT_custExisting(new DataSet()));
         }
 
         [Fact]
-        public void J7_CustomerQueries()
+        public void CustomerQueries()
         {
             string man = NewKey("业务");
             string second = SaveCustomer(NewKey("客户"), man + "b"), first = SaveCustomer(NewKey("客户"), man + "a");
@@ -76,7 +76,7 @@ namespace DAL.Tests
         }
 
         [Fact]
-        public void J8_J9_SalesMenOfCustomers_AreSavedAndRead()
+        public void SalesMenOfCustomers_AreSavedAndRead()
         {
             string code = SaveCustomer(NewKey("客户"), "王五"), user = NewKey("sales");
             Assert.True(new DALT_CustBusinessInfo().UpdateT_CustBusinessInfo(NewBusinessInfo(code, user)));
@@ -88,7 +88,7 @@ namespace DAL.Tests
         }
 
         [Fact]
-        public void J9_UpdateAndDelete_ReachTheTable()
+        public void UpdateAndDelete_ReachTheTable()
         {
             string code = SaveCustomer(NewKey("客户"), "王五"), user = NewKey("sales");
             new DALT_CustBusinessInfo().UpdateT_CustBusinessInfo(NewBusinessInfo(code, user));
@@ -108,7 +108,7 @@ namespace DAL.Tests
         }
 
         [Fact]
-        public void J10_Contacts_AreInsertedUpdatedDeletedAndRead()
+        public void Contacts_AreInsertedUpdatedDeletedAndRead()
         {
             string code = SaveCustomer(NewKey("客户"), "王五");
             DALVeditionVisitCust_Sum sum = new DALVeditionVisitCust_Sum();

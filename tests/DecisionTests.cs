@@ -5,11 +5,11 @@ using Xunit;
 
 namespace DAL.Tests
 {
-    /// <summary>J18–J22: receivables in RMB, service types, employees, base data lookups, cargo volume.</summary>
+    /// <summary>Receivables in RMB, service types, employees, base data lookups, cargo volume.</summary>
     public class DecisionTests : DbTest
     {
         [Fact]
-        public void J18_Receivables_AreConvertedToRmbByTheRateOfTheirMonth()
+        public void Receivables_AreConvertedToRmbByTheRateOfTheirMonth()
         {
             string cust = NewKey("R"), currency = NewKey("美元");
             Exec("INSERT INTO T_baseBalanceExchange_Rate (Contract_Currency, Balance_Currency, Exchange_Rate, Rate_Date) VALUES (@p0, '人民币', 6.12345, '2024-03')", currency);
@@ -31,7 +31,7 @@ namespace DAL.Tests
         }
 
         [Fact]
-        public void J19_J20_ServiceTypesAndEmployees()
+        public void ServiceTypesAndEmployees()
         {
             string type = NewKey("T"), user = NewKey("u");
             Exec("INSERT INTO T_baseBalanceSevice_Type (Sevice_Type_Code, Sevice_Type_Name) VALUES (@p0, '报关')", type);
@@ -45,7 +45,7 @@ namespace DAL.Tests
         }
 
         [Fact]
-        public void J21_BaseDataLookups_FilterEachMode()
+        public void BaseDataLookups_FilterEachMode()
         {
             string key = NewKey("k");
             Exec("INSERT INTO T_baseAttem_Area (Area_Code, Area_Name) VALUES (@p0, '香港')", key);
@@ -65,7 +65,7 @@ namespace DAL.Tests
         }
 
         [Fact]
-        public void J22_CargoVolume_OfTheCustomerInThePeriod()
+        public void CargoVolume_OfTheCustomerInThePeriod()
         {
             string cust = NewKey("C");
             Exec(@"INSERT INTO T_CargoVolume (BlanceCustCode, Cargo_Date, Cargo_Weight, Cargo_Volume)

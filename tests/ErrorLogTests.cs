@@ -9,7 +9,7 @@ using Xunit;
 
 namespace DAL.Tests
 {
-    /// <summary>J1: error log and client error text (no database).</summary>
+    /// <summary>Error log and client error text (no database).</summary>
     public class ErrorLogTests
     {
         private readonly string folder = ConfigurationManager.ConnectionStrings["ClientSystem.Properties.Settings.ErrorFilePath"].ConnectionString;

@@ -6,7 +6,7 @@ using Xunit;
 
 namespace DAL.Tests
 {
-    /// <summary>J5: operation log.</summary>
+    /// <summary>Operation log.</summary>
     public class OperateLogTests : DbTest
     {
         private readonly HeaderAuthentication header = new HeaderAuthentication { UserName = "张三", OprationCompany = "OC01", SysUseCompany = "SC01" };

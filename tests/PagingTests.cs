@@ -5,10 +5,10 @@ using Xunit;
 
 namespace DAL.Tests
 {
-    /// <summary>J4: paging.</summary>
+    /// <summary>Paging.</summary>
     public class PagingTests : DbTest, IClassFixture<ItemTable>
     {
-        private readonly string key = NewKey("J4");
+        private readonly string key = NewKey("Page");
 
         public PagingTests()
         {

@@ -6,7 +6,7 @@ using Xunit;
 
 namespace DAL.Tests
 {
-    /// <summary>The table and procedure that the J2 and J3 tests work on; made once.</summary>
+    /// <summary>The table and procedure that the plain SQL and base save tests work on; made once.</summary>
     public class ItemTable : DbTest
     {
         public ItemTable()
@@ -21,13 +21,13 @@ namespace DAL.Tests
         }
     }
 
-    /// <summary>J2: plain SQL access.</summary>
+    /// <summary>Plain SQL access.</summary>
     public class PlainSqlTests : DbTest, IClassFixture<ItemTable>
     {
         [Fact]
         public void CommonClass_RunsAndReadsPlainSql()
         {
-            string key = NewKey("J2");
+            string key = NewKey("Sql");
             CommonClass common = new CommonClass();
             Assert.Equal(2, common.ExeSql("INSERT INTO T_TestItem (Item_Code, Item_Name) VALUES ('" + key + "a', '甲'), ('" + key + "b', '乙')"));
             Assert.Equal(1, common.excsql("UPDATE T_TestItem SET Item_Name = '丙' WHERE Item_Code = '" + key + "b'", CommandType.Text));
@@ -43,7 +43,7 @@ namespace DAL.Tests
         [Fact]
         public void DataAccessBase_SelectsSeveralResultSetsScalarsAndCounts()
         {
-            string key = NewKey("J2");
+            string key = NewKey("Sql");
             DataAccessBase data = new DataAccessBase();
             Assert.Equal(1, data.SelectNonQuery(new SqlCommand("INSERT INTO T_TestItem (Item_Code, Amount) VALUES ('" + key + "', 12.34)")));
 
@@ -59,7 +59,7 @@ namespace DAL.Tests
         [Fact]
         public void ExecuteNonQuery_RollsBackTheWholeCommandWhenAStatementFails()
         {
-            string key = NewKey("J2");
+            string key = NewKey("Sql");
             SqlCommand cmd = new SqlCommand("INSERT INTO T_TestItem (Item_Code) VALUES ('" + key + "'); INSERT INTO T_TestItem (Item_Code) VALUES ('" + key + "')");
             Assert.ThrowsAny<Exception>(() => new DataAccessBase().ExecuteNonQuery(cmd));
             Assert.Equal(0, Convert.ToInt32(Scalar("SELECT COUNT(*) FROM T_TestItem WHERE Item_Code = @p0", key)));
@@ -68,7 +68,7 @@ namespace DAL.Tests
         [Fact]
         public void ChineseTextRoundTripsThroughAVarcharParameter()
         {
-            string key = NewKey("J2");
+            string key = NewKey("Sql");
             SqlCommand insert = new SqlCommand("INSERT INTO T_TestItem (Item_Code, Item_Name) VALUES (@Code, @Name)");
             insert.Parameters.Add(new SqlParameter("@Code", DbType.AnsiString) { Value = key });
             insert.Parameters.Add(new SqlParameter("@Name", DbType.AnsiString) { Value = "上海货运代理有限公司" + key });

@@ -4,7 +4,7 @@ using Xunit;
 
 namespace DAL.Tests
 {
-    /// <summary>J14–J17: price references, yearly sales plan, sales users and their relations.</summary>
+    /// <summary>Price references, yearly sales plan, sales users and their relations.</summary>
     public class SalesTests : DbTest
     {
         private static DataTable Load(string table, string condition)
@@ -13,7 +13,7 @@ namespace DAL.Tests
         }
 
         [Fact]
-        public void J14_FreightPriceReference_IsInsertedUpdatedAndDeleted()
+        public void FreightPriceReference_IsInsertedUpdatedAndDeleted()
         {
             string code = NewKey("SZ"), condition = "OrigCityCode = '" + code + "'";
             DataTable prices = Load("Pricing_Reference", "1=0");
@@ -38,7 +38,7 @@ namespace DAL.Tests
         }
 
         [Fact]
-        public void J15_HongKongPriceReference_IsInsertedUpdatedAndDeleted()
+        public void HongKongPriceReference_IsInsertedUpdatedAndDeleted()
         {
             string town = NewKey("元朗"), condition = "Town = '" + town + "'";
             DataTable prices = Load("Pricing_ReferenceHK", "1=0");
@@ -62,7 +62,7 @@ namespace DAL.Tests
         }
 
         [Fact]
-        public void J16_YearPlan_IsKeyedByAreaAndYear()
+        public void YearPlan_IsKeyedByAreaAndYear()
         {
             string area = NewKey("A"), condition = "SALES_AREA_CODE = '" + area + "'";
             DataTable plans = Load("T_Sales_YearPlan", "1=0");
@@ -91,7 +91,7 @@ namespace DAL.Tests
         }
 
         [Fact]
-        public void J17_SalesUsersAndTheirRelations()
+        public void SalesUsersAndTheirRelations()
         {
             string sales = NewKey("s"), business = NewKey("b");
             Exec("INSERT INTO T_sysUserManage (User_Name, Employee_Name, IsSalesMan) VALUES (@p0, '赵六', 'Y'), (@p1, '钱七', 'N')", sales, business);
